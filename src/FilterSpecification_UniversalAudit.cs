@@ -258,16 +258,12 @@ namespace FilterSpecification
         /// </summary>
         public static ISpecification<T> And<T>(this ISpecification<T> specA, ISpecification<T> specB)
         {
-            ISpecification<T> returnedSpec;
-            returnedSpec = new AndSpecification<T>(specA, specB);
-            return returnedSpec;
+            return new AndSpecification<T>(specA, specB);
         }
 
         public static ISpecification<T> Or<T>(this ISpecification<T> specA, ISpecification<T> specB)
         {
-            ISpecification<T> returnedSpec;
-            returnedSpec = new OrSpecification<T>(specA, specB);
-            return returnedSpec;
+            return new OrSpecification<T>(specA, specB);
         }
 
     }//SpecificationExtensions
