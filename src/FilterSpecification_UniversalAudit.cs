@@ -421,20 +421,20 @@ namespace FilterSpecification
 
     public class BetweenComparison : IComparison<DateTime>
     {
-        DateTime startsWith;
-        DateTime EndsWith;
+        DateTime start;
+        DateTime end;
 
-        public BetweenComparison(DateTime startsWithValue, DateTime EndsWithValue)
+        public BetweenComparison(DateTime startValue, DateTime endValue)
         {
-            startsWith = startsWithValue;
-            EndsWith = EndsWithValue;
+            start = startValue;
+            end = endValue;
         }
 
         public bool Satisfied(DateTime source)
         {
             // Both ends are inclusive: with start 01:00 and end 02:00, events at exactly 01:00 or
             // 02:00 are kept. If start is after end, nothing matches.
-            if (source >= startsWith && source <= EndsWith)
+            if (source >= start && source <= end)
                 return true;
             else
                 return false;
